@@ -132,7 +132,7 @@ namespace WindowsFormsAppIDENTFID
                             string indice = indices[i].PadLeft(6, '0');
                             string sql_cartoes_niv_cmd = TextTable.GetText097() + niveis[i] + TextTable.GetText044() + cartaoSelecionado.CodigoCartao + TextTable.GetText032() + indice+ TextTable.GetText107();
                             bool cmd_cartoes_niv = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_niv_cmd, true);
-                            Form1.cont(sql_cartoes_niv_cmd, ret_cartoes);
+                            Form1.AppendLog(sql_cartoes_niv_cmd, ret_cartoes);
                         }
                     }
 
