@@ -14,6 +14,7 @@ namespace WindowsFormsCBC
         public static int PortCBC;
 
         private static Stream canal;
+        private static Stream escrita;
 
         // A serial port, when Controller.porta names one, takes precedence over IpCBC:PortCBC.
         public static bool ConectaAutomacao()
@@ -21,19 +22,34 @@ namespace WindowsFormsCBC
             try
             {
                 if (canal != null)
+                {
                     canal.Close();
+                    escrita.Close();
+                }
                 if (!string.IsNullOrEmpty(Controller.porta))
                 {
                     SerialPort serial = new SerialPort(Controller.porta, 9600, Parity.None, 8, StopBits.One);
                     serial.ReadTimeout = 2000;
-                    serial.Open();
-                    canal = serial.BaseStream;
+                    try
+                    {
+                        serial.Open();
+                        canal = escrita = serial.BaseStream;
+                    }
+                    catch (IOException)
+                    {
+                        // Mono's SerialPort cannot open a pseudo terminal, which has no modem
+                        // lines (socat links one to the CBC stand-in): it is used as a file, with
+                        // a stream for each way, since Mono's FileStream writes back what a
+                        // read-write stream has read.
+                        canal = new FileStream(Controller.porta, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                        escrita = new FileStream(Controller.porta, FileMode.Open, FileAccess.Write, FileShare.ReadWrite);
+                    }
                 }
                 else
                 {
                     TcpClient tcp = new TcpClient();
                     tcp.Connect(IpCBC, PortCBC);
-                    canal = tcp.GetStream();
+                    canal = escrita = tcp.GetStream();
                     canal.ReadTimeout = 2000;
                 }
                 return true;
@@ -69,7 +85,8 @@ namespace WindowsFormsCBC
                     comando = "(" + comando + (soma % 256).ToString("X2") + ")";
                 }
                 byte[] dados = Encoding.ASCII.GetBytes(comando);
-                canal.Write(dados, 0, dados.Length);
+                escrita.Write(dados, 0, dados.Length);
+                escrita.Flush();
 
                 StringBuilder lido = new StringBuilder();
                 int c;
