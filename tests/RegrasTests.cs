@@ -98,7 +98,7 @@ namespace WindowsFormsAppIDENTFID.Tests
 
                     p.ClicarStatus(Cartao, "TEXT084", true);
 
-                    Assert.Empty(p.mensagens.Where(m => m.StartsWith("TEXT105")));
+                    Assert.DoesNotContain(p.mensagens, m => m.StartsWith("TEXT105"));
                     Assert.False(cbc.Recebeu("(?F"));
                 }
             });

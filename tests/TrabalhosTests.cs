@@ -43,6 +43,8 @@ namespace WindowsFormsAppIDENTFID.Tests
                 using (Programa p = new Programa("127.0.0.1:" + cbc.Porta))
                 {
                     Assert.Contains("TEXT009TEXT008", p.mensagens);
+                    Assert.Equal("TEXT015127.0.0.1TEXT012", p.Rotulo.Text);
+                    Assert.Equal(Color.GreenYellow, p.Rotulo.BackColor);
                     Assert.Equal("127.0.0.1", CompanyTec.IpCBC);
                     Assert.Equal(cbc.Porta, CompanyTec.PortCBC);
                     Assert.Equal(new[] { "01", "02", "04" }, Controller.bicos.Select(b => b.hex));
@@ -69,16 +71,11 @@ namespace WindowsFormsAppIDENTFID.Tests
         }
 
         [Fact]
-        public void ConexaoVerdeOuVermelhaComAviso()
+        public void ConexaoSemRespostaFicaVermelhaComAviso()
         {
             Ui.Executar(() =>
             {
-                using (Cbc cbc = new Cbc())
-                using (Programa p = new Programa("127.0.0.1:" + cbc.Porta))
-                {
-                    Assert.Equal("TEXT015127.0.0.1TEXT012", p.Rotulo.Text);
-                    Assert.Equal(Color.GreenYellow, p.Rotulo.BackColor);
-                }
+                // The green label is checked with the local configuration.
                 using (Programa p = new Programa("127.0.0.1:1"))
                 {
                     Assert.Equal("TEXT013127.0.0.1TEXT012", p.Rotulo.Text);
