@@ -237,7 +237,7 @@ namespace WindowsFormsAppIDENTFID.Tests
         {
             Ui.Executar(() =>
             {
-                using (Cbc cbc = new Cbc(Cartao + " 27"))
+                using (Cbc cbc = new Cbc(Cartao + " 27", Cartao + " 07"))
                 using (Programa p = new Programa("127.0.0.1:" + cbc.Porta))
                 {
                     p.Dialogo<GravarNivelCartaoManual>("gravarIdentificadorManualNoBancoToolStripMenuItem", d =>
@@ -258,7 +258,8 @@ namespace WindowsFormsAppIDENTFID.Tests
 
                         codigo.Text = Cartao;
                         buscar.PerformClick();
-                        Assert.Equal("=2 - TEXT047/7 - TEXT067", niveis.Text);
+                        buscar.PerformClick();
+                        Assert.Equal("=0 - TEXT045/7 - TEXT067=2 - TEXT047/7 - TEXT067", niveis.Text);
 
                         gravar.PerformClick();
                         Assert.Equal("TEXT141", p.mensagens.Last());
@@ -270,6 +271,7 @@ namespace WindowsFormsAppIDENTFID.Tests
                     });
 
                     Assert.True(cbc.Recebeu("(?F27A" + Cartao + "0000000000000000"));
+                    Assert.True(cbc.Recebeu("(?F07A" + Cartao + "0000000100000000"));
                     Assert.True(cbc.Recebeu("(?F2DG" + Cartao));
                     Assert.Equal("2D", Form1.cartoesMemoria.Single().nivel);
                     Assert.Contains("TEXT017?F27A" + Cartao, p.Log);

@@ -691,11 +691,14 @@ namespace WindowsFormsAppIDENTFID
                                     bool r1 = CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref response, comando1, true);
                                     AppendLog(comando1, response);
 
-                                    MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
-                                    // Re-reads the whole card memory on the UI thread, up to 999
-                                    // requests, to refresh status, level and index of the current
-                                    // row.
-                                    buscaListaIdentificadoresAutomacao(dataGridView1);
+                                    if (r1)
+                                    {
+                                        MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
+                                        // Re-reads the whole card memory on the UI thread, up to 999
+                                        // requests, to refresh status, level and index of the current
+                                        // row.
+                                        buscaListaIdentificadoresAutomacao(dataGridView1);
+                                    }
                                     break;
 
                             }
@@ -883,8 +886,11 @@ namespace WindowsFormsAppIDENTFID
                                 }
                                 string comando2 = TextTable.GetText097() + levelType + TextTable.GetText098() + dataGridView1.CurrentRow.Cells[4].Value.ToString() + TextTable.GetText036();
                                 bool r2 = CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref response, comando2, true);
-                                MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
-                                buscaListaIdentificadoresAutomacao(dataGridView1);
+                                if (r2)
+                                {
+                                    MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
+                                    buscaListaIdentificadoresAutomacao(dataGridView1);
+                                }
                             }
 
                         }
@@ -913,7 +919,7 @@ namespace WindowsFormsAppIDENTFID
         private void criarArquivoConfiguraçãoLocalToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string fileTxt = AppDomain.CurrentDomain.BaseDirectory.ToString() + TextTable.GetText108();
-            File.Create(fileTxt);
+            File.Create(fileTxt).Dispose();
             MessageBox.Show(TextTable.GetText109() + fileTxt);
 
         }

@@ -50,10 +50,17 @@ namespace WindowsFormsAppIDENTFID
                 {
                     if (cartaoSelecionado != null)
                     {
-                        cartao.nivel = cartao.nivel + TextTable.GetText029() + cartaoSelecionado.nivel;
-                        cartao.indice = cartao.indice + TextTable.GetText029() + cartaoSelecionado.indice;
+                        // The slots are joined in a new card, so that Form1.cartoesMemoria stays as read.
+                        CartoesIdentfid cartaoUnido = new CartoesIdentfid();
+                        cartaoUnido.CodigoCartao = cartao.CodigoCartao;
+                        cartaoUnido.nivel = cartao.nivel + TextTable.GetText029() + cartaoSelecionado.nivel;
+                        cartaoUnido.indice = cartao.indice + TextTable.GetText029() + cartaoSelecionado.indice;
+                        cartaoSelecionado = cartaoUnido;
                     }
-                    cartaoSelecionado = cartao;
+                    else
+                    {
+                        cartaoSelecionado = cartao;
+                    }
 
                     System.Windows.Forms.MessageBox.Show(TextTable.GetText140());
                 }
@@ -113,9 +120,12 @@ namespace WindowsFormsAppIDENTFID
                     string sql_cartoes_cmd = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
                     string ret_cartoes = null;
                     bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_cmd, true);
-                    System.Windows.Forms.MessageBox.Show(TextTable.GetText099() + cartaoSelecionado.CodigoCartao);
-                    Form1.buscaListaIdentificadoresAutomacao(null);
-                    btnGravar.Enabled = false;
+                    if (cmd_cartoes)
+                    {
+                        System.Windows.Forms.MessageBox.Show(TextTable.GetText099() + cartaoSelecionado.CodigoCartao);
+                        Form1.buscaListaIdentificadoresAutomacao(null);
+                        btnGravar.Enabled = false;
+                    }
                 }
                 else
                 {
@@ -138,9 +148,12 @@ namespace WindowsFormsAppIDENTFID
 
                     string sql_cartoes_cmd = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
                     bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_cmd, true);
-                    System.Windows.Forms.MessageBox.Show(TextTable.GetText142() + cartaoSelecionado.CodigoCartao);
-                    Form1.buscaListaIdentificadoresAutomacao(null);
-                    btnGravar.Enabled = false;
+                    if (cmd_cartoes)
+                    {
+                        System.Windows.Forms.MessageBox.Show(TextTable.GetText142() + cartaoSelecionado.CodigoCartao);
+                        Form1.buscaListaIdentificadoresAutomacao(null);
+                        btnGravar.Enabled = false;
+                    }
                 }
 
                 this.buscarIdentificador(cartaoSelecionado.CodigoCartao);
@@ -159,7 +172,7 @@ namespace WindowsFormsAppIDENTFID
             }
             else
             {
-                toolTip.Hide(txtNiveis);
+                toolTip.Hide(this);
                 toolTipVisivel = false;
             }
         }
