@@ -767,12 +767,10 @@ namespace WindowsFormsAppIDENTFID
 
 
                         object selectedItem = dataGridView1.CurrentRow.Cells[6].Value;
-                        object nivel = dataGridView1.CurrentRow.Cells[7].Value;
-                        object indice = dataGridView1.CurrentRow.Cells[8].Value;
-                        string nivelItem = (string)nivel;
-                        string indiceItem = (string)indice;
+                        string nivelItem = (string)dataGridView1.CurrentRow.Cells[7].Value;
+                        string indiceItem = (string)dataGridView1.CurrentRow.Cells[8].Value;
 
-                        // nivelList receives the entries of cell 8 (indices) and indiceList the
+                        // indiceList receives the entries of cell 8 (indices) and nivelList the
                         // codes rebuilt from cell 7 (levels). They are sent in pairs by position.
                         List<string> indiceList = new List<string>();
                         List<string> nivelList = new List<string>();
@@ -780,12 +778,12 @@ namespace WindowsFormsAppIDENTFID
 
                         if (indiceItem != null)
                         {
-                            string[] Carttt1 = indiceItem.Split('=');
-                            foreach (string cont in Carttt1)
+                            string[] indices = indiceItem.Split('=');
+                            foreach (string cont in indices)
                             {
                                 if (!cont.Equals(TextTable.GetText011()))
                                 {
-                                    nivelList.Add(cont.Trim());
+                                    indiceList.Add(cont.Trim());
                                 }
                             }
                         }
@@ -796,8 +794,8 @@ namespace WindowsFormsAppIDENTFID
 
                         if (nivelItem != null)
                         {
-                            string[] Carttt2 = nivelItem.Split('=');
-                            foreach (string cont in Carttt2)
+                            string[] niveis = nivelItem.Split('=');
+                            foreach (string cont in niveis)
                             {
                                 if (!cont.Equals(TextTable.GetText011()))
                                 {
@@ -812,14 +810,14 @@ namespace WindowsFormsAppIDENTFID
                                             string[] nivelItens = c.Split('-');
                                             if (nivelItens.Length == 2)
                                             {
-                                                valornivel += (string)nivelItens[0].Trim();
+                                                valornivel += nivelItens[0].Trim();
                                             }
                                         }
 
                                     }
                                     if (!valornivel.Equals(TextTable.GetText011()) && valornivel.Length == 2)
                                     {
-                                        indiceList.Add(valornivel);
+                                        nivelList.Add(valornivel);
                                     }
                                 }
                             }
@@ -874,13 +872,13 @@ namespace WindowsFormsAppIDENTFID
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
                                 string response = null;
-                                for (int i2 = 0; i2 < indiceList.Count; i2++)
+                                for (int i2 = 0; i2 < nivelList.Count; i2++)
                                 {
                                     // The index is padded to six digits, so "42" becomes "000042".
                                     // One command goes out per memory slot, then one level change
                                     // for the card.
-                                    String indice1 = nivelList[i2].PadLeft(6, '0');
-                                    string comando1 = TextTable.GetText097() + indiceList[i2] + TextTable.GetText044() + cartao1 + TextTable.GetText032() + indice1 + TextTable.GetText107();
+                                    String indice1 = indiceList[i2].PadLeft(6, '0');
+                                    string comando1 = TextTable.GetText097() + nivelList[i2] + TextTable.GetText044() + cartao1 + TextTable.GetText032() + indice1 + TextTable.GetText107();
                                     bool r1 = CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref response, comando1, true);
                                     AppendLog(comando1, response);
                                 }
