@@ -72,7 +72,7 @@ namespace WindowsFormsAppIDENTFID
         //Evento Load inicial do programa
         private void Form1_Load(object sender, EventArgs e)
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory.ToString();
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
             if (!folder.ToUpper().Contains(TextTable.GetText005()) && !folder.ToUpper().Contains(TextTable.GetText006()))
             {
                 // The program runs only from a folder whose upper-cased path contains GetText005
@@ -95,8 +95,7 @@ namespace WindowsFormsAppIDENTFID
             else
             {
                 ConexaoNqgSql.CriarConexao();
-                bool t = ConexaoNqgSql.Ativa_Testar_Conexao();
-                if (t)
+                if (ConexaoNqgSql.Ativa_Testar_Conexao())
                 {
                     Dados.Configuracao_Automacao();
                     Dados.Configuracao_Atual();
@@ -156,8 +155,7 @@ namespace WindowsFormsAppIDENTFID
                 // The file is opened in append mode on every call and closed by the using block,
                 // and each line gets its own timestamp.
                 string path = TextTable.GetText020();
-                StreamWriter sw = new StreamWriter(path, true);
-                using (sw)
+                using (StreamWriter sw = new StreamWriter(path, true))
                 {
                     sw.WriteLine(TextTable.GetText021() + DateTime.Now.ToString() + TextTable.GetText022() + a);
                     sw.WriteLine(TextTable.GetText021() + DateTime.Now.ToString() + TextTable.GetText022() + b);
@@ -217,33 +215,33 @@ namespace WindowsFormsAppIDENTFID
             // only when its card code in cell 4 matches a slot.
             cartoesMemoria = new List<CartoesIdentfid>();
             int cont1 = 0;
-            string url = null;
+            string response = null;
             while (true)
             {
                 // The index is the prefix plus the counter padded to six digits, so cont1 = 42
                 // gives "000042".
                 String indice = TextTable.GetText023() + cont1.ToString().PadLeft(6, '0');
-                bool isOk = CompanyTec.CartoesLeituraMemoriaAutomacao(ref url, indice, true);
-                AppendLog(indice, url);
+                bool isOk = CompanyTec.CartoesLeituraMemoriaAutomacao(ref response, indice, true);
+                AppendLog(indice, response);
                 if (isOk)
                 {
-                    if (!url.Contains(TextTable.GetText024()))
+                    if (!response.Contains(TextTable.GetText024()))
                     {
                         // Reply layout used here: characters 3–8 hold the six-digit memory index,
                         // 15–30 the 16-character card code and 47–48 the two-character level. The
                         // 34 characters from 15 cover both code and level, and when they equal
                         // GetText025 the slot is taken as the end of the memory. The reply must be
                         // at least 49 characters long.
-                        string placa = url.Substring(15, 34);
+                        string placa = response.Substring(15, 34);
                         if (placa.Equals(TextTable.GetText025()))
                         {
                             return;
                         }
                         CartoesIdentfid c1 = new CartoesIdentfid();
                         //Codigo Cartao
-                        c1.CodigoCartao = url.Substring(15, 16);
-                        c1.nivel = url.Substring(47, 2);
-                        c1.indice = url.Substring(3, 6);
+                        c1.CodigoCartao = response.Substring(15, 16);
+                        c1.nivel = response.Substring(47, 2);
+                        c1.indice = response.Substring(3, 6);
                         //Caso a tela tenha chamado em automatico.
                         if (dataGridViewCartoes != null)
                         {
@@ -555,7 +553,7 @@ namespace WindowsFormsAppIDENTFID
         }
 
         // Metodo para formatar uma tabela
-        private void CartoesLista(List<CartoesIdentfid> bin1)
+        private void CartoesLista(List<CartoesIdentfid> lista)
         {
             // Column 6 is the combo column inserted by the previous call; it is removed before
             // rebinding so only one exists afterwards.
@@ -563,10 +561,10 @@ namespace WindowsFormsAppIDENTFID
             {
                 dataGridView1.Columns.RemoveAt(6);
             }
-            // Clearing DataSource first forces the grid to re-read bin1, which is usually the same
+            // Clearing DataSource first forces the grid to re-read lista, which is usually the same
             // list instance as before.
             dataGridView1.DataSource = null;
-            dataGridView1.DataSource = bin1;
+            dataGridView1.DataSource = lista;
             dataGridView1.Update();
             dataGridView1.Refresh();
             dataGridView1.Columns[0].HeaderText = TextTable.GetText077();
@@ -720,11 +718,10 @@ namespace WindowsFormsAppIDENTFID
             byte[] ba = Encoding.ASCII.GetBytes(value);
             int soma = 0;
             for (int i = 0; i < ba.Length; i++)
-                soma += Convert.ToInt32(ba[i]);
+                soma += ba[i];
             while (soma >= 256)
                 soma -= 256;
-            string resultado = String.Format(TextTable.GetText100(), soma).ToUpper().PadLeft(2, '0');
-            return resultado;
+            return String.Format(TextTable.GetText100(), soma).ToUpper().PadLeft(2, '0');
         }
 
         //Metodo do timer que encerra o programa
@@ -916,7 +913,7 @@ namespace WindowsFormsAppIDENTFID
         //Metodo que cria o arquivo de configuração local
         private void criarArquivoConfiguraçãoLocalToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string fileTxt = AppDomain.CurrentDomain.BaseDirectory.ToString() + TextTable.GetText108();
+            string fileTxt = AppDomain.CurrentDomain.BaseDirectory + TextTable.GetText108();
             File.Create(fileTxt).Dispose();
             MessageBox.Show(TextTable.GetText109() + fileTxt);
 
@@ -945,7 +942,7 @@ namespace WindowsFormsAppIDENTFID
 
             using (var form = new GravarNivelCartaoManual())
             {
-                var result = form.ShowDialog();
+                form.ShowDialog();
 
             }
 
@@ -956,7 +953,7 @@ namespace WindowsFormsAppIDENTFID
         {
             using (var form = new MemoriaIdentfid())
             {
-                var result = form.ShowDialog();
+                form.ShowDialog();
 
             }
 
