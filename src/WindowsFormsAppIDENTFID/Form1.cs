@@ -680,29 +680,23 @@ namespace WindowsFormsAppIDENTFID
                         if (MessageBox.Show(TextTable.GetText095(), TextTable.GetText096(),
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            switch (selectedItem)
+                            string comando1 = TextTable.GetText097() + levelType + TextTable.GetText098() + dataGridView1.CurrentRow.Cells[4].Value.ToString() + TextTable.GetText036();
+                            string response = null;
+
+                            bool r1 = CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref response, comando1, true);
+                            AppendLog(comando1, response);
+
+                            if (r1)
                             {
-                                default:
-                                    string comando1 = TextTable.GetText097() + levelType + TextTable.GetText098() + dataGridView1.CurrentRow.Cells[4].Value.ToString() + TextTable.GetText036();
-                                    string response = null;
-
-                                    bool r1 = CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref response, comando1, true);
-                                    AppendLog(comando1, response);
-
-                                    if (r1)
-                                    {
-                                        MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
-                                        // Re-reads the whole card memory on the UI thread, up to 999
-                                        // requests, to refresh status, level and index of the current
-                                        // row.
-                                        buscaListaIdentificadoresAutomacao(dataGridView1);
-                                    }
-                                    break;
-
+                                MessageBox.Show(TextTable.GetText099() + dataGridView1.CurrentRow.Cells[4].Value.ToString());
+                                // Re-reads the whole card memory on the UI thread, up to 999
+                                // requests, to refresh status, level and index of the current
+                                // row.
+                                buscaListaIdentificadoresAutomacao(dataGridView1);
                             }
 
 
-                        };
+                        }
                     }
                 }
 
