@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Text;
 
 namespace WindowsFormsAppIDENTFID
@@ -117,9 +116,9 @@ namespace WindowsFormsAppIDENTFID
 
                 if (cartaoSelecionado.indice == null)
                 {
-                    string sql_cartoes_cmd = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
+                    string comando_cartoes = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
                     string ret_cartoes = null;
-                    bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_cmd, true);
+                    bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, comando_cartoes, true);
                     if (cmd_cartoes)
                     {
                         System.Windows.Forms.MessageBox.Show(TextTable.GetText099() + cartaoSelecionado.CodigoCartao);
@@ -129,25 +128,23 @@ namespace WindowsFormsAppIDENTFID
                 }
                 else
                 {
-                    int qtdNiveis = cartaoSelecionado.nivel.Split('=').Count();
-
                     string[] niveis = cartaoSelecionado.nivel.Split('=');
                     string[] indices = cartaoSelecionado.indice.Split('=');
                     string ret_cartoes = null;
 
-                    for (int i = 0; i < qtdNiveis; i++)
+                    for (int i = 0; i < niveis.Length; i++)
                     {
                         if(!niveis[i].Equals(TextTable.GetText011()) && !indices[i].Equals(TextTable.GetText011()))
                         {
                             string indice = indices[i].PadLeft(6, '0');
-                            string sql_cartoes_niv_cmd = TextTable.GetText097() + niveis[i] + TextTable.GetText044() + cartaoSelecionado.CodigoCartao + TextTable.GetText032() + indice+ TextTable.GetText107();
-                            bool cmd_cartoes_niv = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_niv_cmd, true);
-                            Form1.AppendLog(sql_cartoes_niv_cmd, ret_cartoes);
+                            string comando_cartoes_niv = TextTable.GetText097() + niveis[i] + TextTable.GetText044() + cartaoSelecionado.CodigoCartao + TextTable.GetText032() + indice+ TextTable.GetText107();
+                            bool cmd_cartoes_niv = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, comando_cartoes_niv, true);
+                            Form1.AppendLog(comando_cartoes_niv, ret_cartoes);
                         }
                     }
 
-                    string sql_cartoes_cmd = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
-                    bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, sql_cartoes_cmd, true);
+                    string comando_cartoes = TextTable.GetText097() + cmd + TextTable.GetText098() + cartaoSelecionado.CodigoCartao + TextTable.GetText036();
+                    bool cmd_cartoes = WindowsFormsCBC.CompanyTec.CartoesLiberadoBloqueadoAutomacao(ref ret_cartoes, comando_cartoes, true);
                     if (cmd_cartoes)
                     {
                         System.Windows.Forms.MessageBox.Show(TextTable.GetText142() + cartaoSelecionado.CodigoCartao);
